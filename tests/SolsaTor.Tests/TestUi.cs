@@ -45,9 +45,16 @@ namespace SolsaTor.Tests
             } while (DateTime.Now < end);
         }
 
-        /// <summary>Settings back to their defaults, past the first run.</summary>
+        /// <summary>
+        /// Settings back to their defaults, past the first run. Under Mono, xunit's AppDomain has
+        /// no closing '/' on BaseDirectory, which MainForm's exercise.xml path needs; the
+        /// program's own domain has it, so it is added here.
+        /// </summary>
         public static void FreshSettings()
         {
+            AppDomainSetup setup = (AppDomainSetup)typeof(AppDomain).GetMethod("getSetup", Any).Invoke(AppDomain.CurrentDomain, null);
+            if (!setup.ApplicationBase.EndsWith("/"))
+                setup.ApplicationBase += "/";
             Properties.Settings.Default.Reset();
             Properties.Settings.Default.firstRun = false;
             Properties.Settings.Default.showSplash = false;
