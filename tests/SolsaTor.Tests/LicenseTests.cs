@@ -43,17 +43,6 @@ namespace SolsaTor.Tests
             this.Ctl<Button>("Aktivera").PerformClick();
         }
 
-        /// <summary>
-        /// Under Mono, xunit's AppDomain has no closing '/' on BaseDirectory, which MainForm's
-        /// exercise.xml path needs; the program's own domain has it.
-        /// </summary>
-        private static void BaseDirectoryWithSlash()
-        {
-            AppDomainSetup setup = (AppDomainSetup)typeof(AppDomain).GetMethod("getSetup", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(AppDomain.CurrentDomain, null);
-            if (!setup.ApplicationBase.EndsWith("/"))
-                setup.ApplicationBase += "/";
-        }
-
         [Fact]
         public void StartGate_FreshHandlerIsInvalidWithDemoExpired()
         {
@@ -129,7 +118,6 @@ namespace SolsaTor.Tests
         public void TrayLicenseItem_OpensDialogWithValidatedHandler()
         {
             TestUi.FreshSettings();
-            BaseDirectoryWithSlash();
             MainForm main = new MainForm(new Splashscreen(), false);
             try
             {
