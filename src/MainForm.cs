@@ -427,12 +427,12 @@ namespace SolsaTor
 
         private void ergoInvite_Click(object sender, System.EventArgs e)
         {
-            Process.Start(HardStrings.SolsaTorUrlPermalinkTips);
+            Process.Start(HardStrings.SolsaTorUrl + HardStrings.SolsaTorUrlPermalinkTips);
         }
 
         private void ergoBuyNow_Click(object sender, System.EventArgs e)
         {
-            Process.Start(HardStrings.SolsaTorUrlPermalinkBuyNow);
+            Process.Start(HardStrings.SolsaTorUrl + HardStrings.SolsaTorUrlPermalinkBuyNow);
         }
 
         private void ergoSignNow_Click(object sender, System.EventArgs e)
@@ -457,7 +457,7 @@ namespace SolsaTor
             }
             else
             {
-                Process.Start(HardStrings.SolsaTorUrlPermalinkOnline);
+                Process.Start(HardStrings.SolsaTorUrl + HardStrings.SolsaTorUrlPermalinkOnline);
             }
         }
 
