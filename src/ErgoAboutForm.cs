@@ -90,7 +90,7 @@ namespace SolsaTor
         {
             this.InitializeComponent();
             this.Icon = Resources.active_icon;
-            this.versionLabel.Text = "Version " + Application.ProductVersion;
+            this.versionLabel.Text = "Version " + typeof(ErgoAboutForm).Assembly.GetName().Version;
             this.Location = Settings.Default.abFormLoc;
         }
 
