@@ -130,7 +130,7 @@ namespace SolsaTor.Tests
             }
             finally
             {
-                TestUi.Click(main, "ergoExit_Click");
+                TestUi.Quit(main);
             }
         }
     }

@@ -17,29 +17,10 @@ namespace SolsaTor.Tests
     /// </summary>
     public class MenuTests
     {
-        // TEMPORARY (for the lead, see the report): the test domain's base directory lacks its
-        // trailing slash under Mono, so MainForm's BaseDirectory + "exercise.xml" misses the file.
-        static MenuTests()
-        {
-            const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic;
-            object setup = typeof(AppDomain).GetProperty("SetupInformationNoCopy", Any).GetValue(AppDomain.CurrentDomain);
-            FieldInfo appBase = setup.GetType().GetField("application_base", Any);
-            string dir = (string)appBase.GetValue(setup);
-            if (!dir.EndsWith("/")) appBase.SetValue(setup, dir + "/");
-        }
-
         private static MainForm Start()
         {
             TestUi.FreshSettings();
             return new MainForm(new Splashscreen(), false);
-        }
-
-        private static void End(MainForm main)
-        {
-            TestUi.Click(main, "ergoExit_Click");
-            // The tick timer is no component of the context, so it outlives Quit in a test.
-            TestUi.Field<Timer>(main, "ergoTimer").Stop();
-            TestUi.CloseAll();
         }
 
         private static double MinutesToBreak(MainForm main)
@@ -93,7 +74,7 @@ namespace SolsaTor.Tests
             Assert.False(form.IsDisposed);
             Settings.Default.Reload();
             Assert.Equal("false,true,true,true,true", Settings.Default.exerciseListString);
-            End(main);
+            TestUi.Quit(main);
         }
 
         [Fact]
@@ -122,7 +103,7 @@ namespace SolsaTor.Tests
             Assert.Equal("SWE", Settings.Default.lang);
             Assert.True(icon.Visible && timer.Enabled);
             Assert.InRange(MinutesToBreak(main), 6.9, 7.0);
-            End(main);
+            TestUi.Quit(main);
         }
 
         [Fact]
@@ -141,7 +122,7 @@ namespace SolsaTor.Tests
             TestUi.Call(main, "debugTimer_Tick", main, EventArgs.Empty);
             Assert.Equal("20", main.debugForm.textBox11.Text);
             Assert.Equal("Efter arbete", main.debugForm.textBox24.Text);
-            End(main);
+            TestUi.Quit(main);
         }
 
         [Fact]
@@ -160,7 +141,7 @@ namespace SolsaTor.Tests
             MainForm plain = Start();
             Assert.DoesNotContain(TestUi.Field<ContextMenuStrip>(plain, "ergoContextMenu").Items.Cast<ToolStripItem>(),
                 i => i.Text == HardStrings.ErgoMenuBuyNow);
-            End(plain);
+            TestUi.Quit(plain);
 
             MainForm main = new MainForm(new Splashscreen(), true);
             Assert.Contains(TestUi.Field<ContextMenuStrip>(main, "ergoContextMenu").Items.Cast<ToolStripItem>(),
@@ -176,7 +157,7 @@ namespace SolsaTor.Tests
             finally
             {
                 Environment.SetEnvironmentVariable("PATH", path);
-                End(main);
+                TestUi.Quit(main);
             }
         }
 

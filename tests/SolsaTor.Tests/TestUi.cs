@@ -60,6 +60,17 @@ namespace SolsaTor.Tests
             Properties.Settings.Default.showSplash = false;
         }
 
+        /// <summary>
+        /// Quit from the tray menu, then the tick timer stopped: it is no component of the
+        /// context, so in a test it would outlive Quit and tick into the next test.
+        /// </summary>
+        public static void Quit(MainForm main)
+        {
+            Click(main, "ergoExit_Click");
+            Field<Timer>(main, "ergoTimer").Stop();
+            CloseAll();
+        }
+
         /// <summary>Closes every open form, as the program's own closeOpen does.</summary>
         public static void CloseAll()
         {
