@@ -173,6 +173,8 @@ namespace SolsaTor.Tests
             Assert.Null(TestUi.Field<NotifyIcon>(main, "ergoIcon"));
             Settings.Default.Reload();
             Assert.Equal(2, Settings.Default.mode);
+            // A setting left as it was is saved too, not as an empty value.
+            Assert.Equal("ENG", Settings.Default.lang);
             TestUi.Field<Timer>(main, "ergoTimer").Stop();
             TestUi.CloseAll();
         }
