@@ -15,6 +15,9 @@ namespace SolsaTor
         {
             this.FormBorderStyle = FormBorderStyle.None;
             this.StartPosition = FormStartPosition.Manual;
+            // The window is made now, before the window it frames is shown, so it stacks below
+            // that window.
+            this.CreateHandle();
         }
 
         /// <summary>

@@ -61,9 +61,6 @@ namespace SolsaTor
             this.InitializeComponent();
 
             this.Icon = Resources.active_icon;
-            // The window is made now, before the window it frames is shown, so it stacks below
-            // that window.
-            this.CreateHandle();
 
             // The form sits 33 px up and left of the about window's saved position.
             this.Location = new Point(Settings.Default.abFormLoc.X - 33, Settings.Default.abFormLoc.Y - 33);

@@ -61,9 +61,6 @@ namespace SolsaTor
             this.InitializeComponent();
 
             this.Icon = Resources.active_icon;
-            // The window is made now, before the window it frames is shown, so it stacks below
-            // that window.
-            this.CreateHandle();
 
             // The wizard has no saved position: like the wizard, the form is centred on the primary
             // screen, so it frames the wizard by 33 px on every side.

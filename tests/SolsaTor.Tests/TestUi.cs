@@ -61,14 +61,16 @@ namespace SolsaTor.Tests
         }
 
         /// <summary>
-        /// Quit from the tray menu, then the tick timer stopped: it is no component of the
-        /// context, so in a test it would outlive Quit and tick into the next test.
+        /// Closes the windows (which may start the tick timer), stops MainForm's timers (they are
+        /// no components of the context, so in a test they would outlive Quit and tick into the
+        /// next test), then quits from the tray menu.
         /// </summary>
         public static void Quit(MainForm main)
         {
-            Click(main, "ergoExit_Click");
-            Field<Timer>(main, "ergoTimer").Stop();
             CloseAll();
+            Field<Timer>(main, "ergoTimer").Stop();
+            Field<Timer>(main, "autoCloseTimer").Stop();
+            Click(main, "ergoExit_Click");
         }
 
         /// <summary>Closes every open form, as the program's own closeOpen does.</summary>

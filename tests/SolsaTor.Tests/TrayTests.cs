@@ -29,15 +29,6 @@ namespace SolsaTor.Tests
             TestUi.Call(main, "MyMouseMove", null, EventArgs.Empty);
         }
 
-        /// <summary>Closes the windows first (which may start the tick timer), then quits.</summary>
-        private static void Exit(MainForm main)
-        {
-            TestUi.CloseAll();
-            TestUi.Field<Timer>(main, "ergoTimer").Stop();
-            TestUi.Field<Timer>(main, "autoCloseTimer").Stop();
-            TestUi.Click(main, "ergoExit_Click");
-        }
-
         private static bool Shows(NotifyIcon icon, Icon expected)
         {
             return icon.Icon.ToBitmap().GetPixel(16, 16) == expected.ToBitmap().GetPixel(16, 16);
@@ -65,7 +56,7 @@ namespace SolsaTor.Tests
             clicked.Show();
             TestUi.Click(clicked, "Splashscreen_Click");
             Assert.True(clicked.IsDisposed);
-            Exit(main);
+            TestUi.Quit(main);
         }
 
         [Fact]
@@ -86,7 +77,7 @@ namespace SolsaTor.Tests
             TestUi.SetField(main, "ergoElapseMain", DateTime.Now.AddSeconds(3723.5));
             Tick(main);
             Assert.Equal("Time to take a break: 01:02:03", icon.Text);
-            Exit(main);
+            TestUi.Quit(main);
         }
 
         [Fact]
@@ -112,7 +103,7 @@ namespace SolsaTor.Tests
             Assert.Equal(1, Settings.Default.mode);
             Assert.True(Shows(icon, Resources.active_icon));
             Assert.True(timer.Enabled);
-            Exit(main);
+            TestUi.Quit(main);
         }
 
         [Fact]
@@ -166,7 +157,7 @@ namespace SolsaTor.Tests
             Assert.Equal(new Point(220, 170), Settings.Default.exFormLoc);
             Assert.True(TestUi.Field<Timer>(main, "ergoTimer").Enabled);
             Assert.InRange(TestUi.Field<DateTime>(main, "ergoElapseMain"), DateTime.Now.AddMinutes(19.9), DateTime.Now.AddMinutes(20));
-            Exit(main);
+            TestUi.Quit(main);
         }
 
         [Fact]
@@ -188,7 +179,7 @@ namespace SolsaTor.Tests
             TestUi.Call(main, "autoCloseTimer_Tick", null, EventArgs.Empty);
             Assert.True(ex.IsDisposed);
             Assert.True(TestUi.Field<Timer>(main, "ergoTimer").Enabled);
-            Exit(main);
+            TestUi.Quit(main);
         }
 
         [Fact]
@@ -227,7 +218,7 @@ namespace SolsaTor.Tests
             TestUi.SetField(main, "ergoElapseMain", DateTime.Now.AddMinutes(10));
             Tick(main);
             Assert.InRange(TestUi.Field<DateTime>(main, "ergoElapseMain"), DateTime.Now.AddMinutes(19.9), DateTime.Now.AddMinutes(20));
-            Exit(main);
+            TestUi.Quit(main);
         }
 
         [Fact]
@@ -255,7 +246,7 @@ namespace SolsaTor.Tests
             Assert.Equal(6, tips.Distinct().Count());
             Assert.Contains("Vila händerna i knät en stund.", tips);
             Assert.Equal(6, TestUi.Field<ArrayList>(main, "microOrder").Count);
-            Exit(main);
+            TestUi.Quit(main);
         }
     }
 }
