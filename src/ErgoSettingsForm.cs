@@ -29,11 +29,23 @@ namespace SolsaTor
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            Application.Idle -= new EventHandler(this.Application_Idle);
             if (disposing && (components != null))
             {
                 components.Dispose();
             }
             base.Dispose(disposing);
+        }
+
+        /// <summary>
+        /// Raises the window once the message loop first runs, that is above bgSetForm, which
+        /// MainForm shows after it: under Mono with no window manager, TopMost alone keeps no
+        /// window on top.
+        /// </summary>
+        private void Application_Idle(object sender, EventArgs e)
+        {
+            Application.Idle -= new EventHandler(this.Application_Idle);
+            this.BringToFront();
         }
 
         #region Windows Form Designer generated code
@@ -160,6 +172,7 @@ namespace SolsaTor
             this.InitializeComponent();
             this.Icon = Resources.active_icon;
             this.Location = Settings.Default.setFormLoc;
+            Application.Idle += new EventHandler(this.Application_Idle);
 
             // One row per exercise: the display name is the name of its first movie in exercise.xml.
             XmlDocument doc = new XmlDocument();
