@@ -925,6 +925,8 @@ namespace SolsaTor
         private void exForm_Disposed(object sender, EventArgs e)
         {
             exFormBG.Dispose(); 
+            autoClose = 0;
+            autoCloseTimer.Stop();
             if (exOrder.Count < 1) set_exOrder();
             baloon_showed = false;
             if (!ergoTimer.Enabled && Properties.Settings.Default.mode != 0) ergoTimer.Start();

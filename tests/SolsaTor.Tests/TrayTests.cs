@@ -179,6 +179,20 @@ namespace SolsaTor.Tests
             TestUi.Call(main, "autoCloseTimer_Tick", null, EventArgs.Empty);
             Assert.True(ex.IsDisposed);
             Assert.True(TestUi.Field<Timer>(main, "ergoTimer").Enabled);
+
+            // A window closed by hand leaves no count behind: a minute later, the timed break's
+            // window still gets its full 60 ticks.
+            TestUi.Click(main, "ergoNow_Click");
+            TestUi.Click(Open<ExerciseForm>(), "button2_Click");
+            if (TestUi.Field<Timer>(main, "autoCloseTimer").Enabled)
+                for (int i = 0; i < 61; i++) TestUi.Call(main, "autoCloseTimer_Tick", null, EventArgs.Empty);
+            TestUi.SetField(main, "ergoElapseMain", DateTime.Now.AddSeconds(-1));
+            Tick(main);
+            ex = Open<ExerciseForm>();
+            for (int i = 0; i < 59; i++) TestUi.Call(main, "autoCloseTimer_Tick", null, EventArgs.Empty);
+            Assert.False(ex.IsDisposed);
+            TestUi.Call(main, "autoCloseTimer_Tick", null, EventArgs.Empty);
+            Assert.True(ex.IsDisposed);
             TestUi.Quit(main);
         }
 
