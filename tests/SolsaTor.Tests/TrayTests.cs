@@ -23,6 +23,12 @@ namespace SolsaTor.Tests
             TestUi.Call(main, "ergoTimer_Tick", null, EventArgs.Empty);
         }
 
+        /// <summary>Seconds of the exercise window's auto-close timer.</summary>
+        private static void AutoCloseTicks(MainForm main, int count)
+        {
+            for (int i = 0; i < count; i++) TestUi.Call(main, "autoCloseTimer_Tick", null, EventArgs.Empty);
+        }
+
         /// <summary>Input as the hook reports it.</summary>
         private static void Work(MainForm main)
         {
@@ -168,15 +174,15 @@ namespace SolsaTor.Tests
             TestUi.Click(main, "ergoNow_Click");
             ExerciseForm ex = Open<ExerciseForm>();
             TestUi.Click(ex, "button1_Click");
-            for (int i = 0; i < 70; i++) TestUi.Call(main, "autoCloseTimer_Tick", null, EventArgs.Empty);
+            AutoCloseTicks(main, 70);
             Assert.False(ex.IsDisposed);
 
             ex.axWindowsMediaPlayer1.Ctlcontrols.stop();
-            for (int i = 0; i < 59; i++) TestUi.Call(main, "autoCloseTimer_Tick", null, EventArgs.Empty);
+            AutoCloseTicks(main, 59);
             Work(main);
-            for (int i = 0; i < 59; i++) TestUi.Call(main, "autoCloseTimer_Tick", null, EventArgs.Empty);
+            AutoCloseTicks(main, 59);
             Assert.False(ex.IsDisposed);
-            TestUi.Call(main, "autoCloseTimer_Tick", null, EventArgs.Empty);
+            AutoCloseTicks(main, 1);
             Assert.True(ex.IsDisposed);
             Assert.True(TestUi.Field<Timer>(main, "ergoTimer").Enabled);
 
@@ -185,13 +191,13 @@ namespace SolsaTor.Tests
             TestUi.Click(main, "ergoNow_Click");
             TestUi.Click(Open<ExerciseForm>(), "button2_Click");
             if (TestUi.Field<Timer>(main, "autoCloseTimer").Enabled)
-                for (int i = 0; i < 61; i++) TestUi.Call(main, "autoCloseTimer_Tick", null, EventArgs.Empty);
+                AutoCloseTicks(main, 61);
             TestUi.SetField(main, "ergoElapseMain", DateTime.Now.AddSeconds(-1));
             Tick(main);
             ex = Open<ExerciseForm>();
-            for (int i = 0; i < 59; i++) TestUi.Call(main, "autoCloseTimer_Tick", null, EventArgs.Empty);
+            AutoCloseTicks(main, 59);
             Assert.False(ex.IsDisposed);
-            TestUi.Call(main, "autoCloseTimer_Tick", null, EventArgs.Empty);
+            AutoCloseTicks(main, 1);
             Assert.True(ex.IsDisposed);
             TestUi.Quit(main);
         }
