@@ -83,7 +83,7 @@ namespace SolsaTor
         public string nextEx = "";
         ArrayList exOrder;
 		ArrayList microOrder;
-		bool baloon_showed, sound_played;
+		bool baloon_showed, sound_played, microPause;
 
         private string xmlpath = AppDomain.CurrentDomain.BaseDirectory + "exercise.xml";
         public Splashscreen _s = null;
@@ -299,6 +299,7 @@ namespace SolsaTor
         private void ergoDiscreet_Click(object sender, System.EventArgs e)
         {
             Properties.Settings.Default.mode = 2;
+            microPause = false;
             Properties.Settings.Default.Save();
             if (!ergoTimer.Enabled) ergoTimer.Start();
             ergoIcon.Icon = Properties.Resources.discreet_icon;
@@ -477,6 +478,8 @@ namespace SolsaTor
             //Se till att bara en aboutForm kan öppnas samtidigt. 
             if (Control.ModifierKeys == Keys.Shift)
             {
+                // An earlier debug view is closed first; its Disposed handler stops its timer.
+                if (debugForm != null && !debugForm.IsDisposed) debugForm.Dispose();
                 numKey = 0;
                 numMouse = 0;
                 plListIndex = 0;
@@ -751,8 +754,9 @@ namespace SolsaTor
                 closeOpen();
                 
                 // The mode is switched to 2 while the micro window is open, so later ticks do not
-                // open another one. mForm_Disposed sets it back to 1.
+                // open another one. mForm_Disposed sets it back to 1 unless the user picked a mode.
                 Properties.Settings.Default.mode = 2;
+                microPause = true;
                 
                 nextone = rndIndex(microOrder.Count);
                 if (mForm == null || mForm.IsDisposed)
@@ -919,8 +923,8 @@ namespace SolsaTor
         }
         /// <summary>
         /// This closes the background form, refills the exercise list if it is empty, clears the
-        /// balloon flag and starts a new full main interval. The window position is saved so it is
-        /// used again next time.
+        /// balloon and beep flags and starts a new full main interval. The window position is
+        /// saved so it is used again next time.
         /// </summary>
         private void exForm_Disposed(object sender, EventArgs e)
         {
@@ -929,18 +933,21 @@ namespace SolsaTor
             autoCloseTimer.Stop();
             if (exOrder.Count < 1) set_exOrder();
             baloon_showed = false;
+            sound_played = false;
             if (!ergoTimer.Enabled && Properties.Settings.Default.mode != 0) ergoTimer.Start();
             ergoElapseMain = DateTime.Now.AddMinutes((double)Properties.Settings.Default.intervalMain);
             Properties.Settings.Default.exFormLoc = exForm.Location;
             Properties.Settings.Default.Save();
         }
         /// <summary>
-        /// A new micro interval starts when the micro window closes.
+        /// A new micro interval starts when the micro window closes. A micro pause's mode 2 goes
+        /// back to 1.
         /// </summary>
         private void mForm_Disposed(object sender, EventArgs e)
         {
             if (microOrder.Count < 1) set_microOrder();
-            Properties.Settings.Default.mode = 1;
+            if (microPause && Properties.Settings.Default.mode == 2) Properties.Settings.Default.mode = 1;
+            microPause = false;
 
             mFormBG.Dispose();
             if (!ergoTimer.Enabled && Properties.Settings.Default.mode != 0) ergoTimer.Start();
@@ -1104,9 +1111,10 @@ namespace SolsaTor
         {
             Form f = new Form();
             // The loop runs backwards because disposing a form removes it from
-            // Application.OpenForms, which would shift the later indexes. This closes every open
-            // form, including background forms and the splash screen.
-            for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+            // Application.OpenForms, which would shift the later indexes. A window also disposes
+            // its background form, so the index is kept inside the shorter list. This closes every
+            // open form, including background forms and the splash screen.
+            for (int i = Application.OpenForms.Count - 1; i >= 0; i = Math.Min(i, Application.OpenForms.Count) - 1)
             {
                 f = Application.OpenForms[i];
                 f.Dispose();

@@ -90,7 +90,7 @@ namespace SolsaTor
                                 // Places the form in the bottom-right corner of the working area.
                                 // For a 1920x1040 area and a 300x200 form, the location is (1620,
                                 // 840).
-                                updateForm.Location = new Point(r.Width - updateForm.Width, r.Height - updateForm.Height);
+                                updateForm.Location = new Point(r.Right - updateForm.Width, r.Bottom - updateForm.Height);
                                 updateForm.Show();
                                 updateForm.Checked();
                             }

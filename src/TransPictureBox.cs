@@ -16,6 +16,7 @@ namespace SolsaTor
             set
             {
                 _image = value;
+                this.Invalidate();
             }
         }
 

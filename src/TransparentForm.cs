@@ -33,6 +33,15 @@ namespace SolsaTor
         }
 
         /// <summary>
+        /// The face bitmap is released with the form.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            if (disposing && faceBitmap != null) faceBitmap.Dispose();
+        }
+
+        /// <summary>
         /// Shows (true) or hides (false) the bitmap face.
         /// </summary>
         public void Flash(bool show)

@@ -76,7 +76,7 @@ namespace SolsaTor.Tests
         /// <summary>Closes every open form, as the program's own closeOpen does.</summary>
         public static void CloseAll()
         {
-            for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+            for (int i = Application.OpenForms.Count - 1; i >= 0; i = Math.Min(i, Application.OpenForms.Count) - 1)
                 Application.OpenForms[i].Dispose();
         }
     }

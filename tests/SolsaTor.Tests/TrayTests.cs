@@ -232,6 +232,7 @@ namespace SolsaTor.Tests
             Assert.Single(Application.OpenForms.OfType<bgExForm>());
             Assert.False(TestUi.Field<Timer>(main, "ergoTimer").Enabled);
             TestUi.CloseAll();
+            Assert.False(TestUi.Field<bool>(main, "sound_played"));
 
             // Idle longer than mainSensitivity (5) minutes: the countdown starts over.
             TestUi.SetField(main, "ergoLastWork", DateTime.Now.AddMinutes(-6));
@@ -266,6 +267,29 @@ namespace SolsaTor.Tests
             Assert.Equal(6, tips.Distinct().Count());
             Assert.Contains("Vila händerna i knät en stund.", tips);
             Assert.Equal(6, TestUi.Field<ArrayList>(main, "microOrder").Count);
+
+            // A mode picked while a tip is open stays when the tip closes.
+            foreach (string pick in new[] { "ergoDisabled_Click", "ergoDiscreet_Click" })
+            {
+                TestUi.Click(main, "ergoActive_Click");
+                Work(main);
+                TestUi.SetField(main, "ergoElapseMicro", DateTime.Now.AddSeconds(-1));
+                Tick(main);
+                TestUi.Click(main, pick);
+                TestUi.Click(Open<MicroForm>(), "button1_Click");
+                Assert.Equal(pick == "ergoDisabled_Click" ? 0 : 2, Settings.Default.mode);
+                Assert.Equal(pick != "ergoDisabled_Click", TestUi.Field<Timer>(main, "ergoTimer").Enabled);
+            }
+
+            // A break that comes due while a tip is open closes the tip and its background.
+            TestUi.Click(main, "ergoActive_Click");
+            Work(main);
+            TestUi.SetField(main, "ergoElapseMicro", DateTime.Now.AddSeconds(-1));
+            Tick(main);
+            TestUi.SetField(main, "ergoElapseMain", DateTime.Now.AddSeconds(-1));
+            Tick(main);
+            Assert.Empty(Application.OpenForms.OfType<MicroForm>());
+            Assert.Single(Application.OpenForms.OfType<ExerciseForm>());
             TestUi.Quit(main);
         }
     }
