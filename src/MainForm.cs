@@ -86,7 +86,7 @@ namespace SolsaTor
 		bool baloon_showed, sound_played, microPause;
 
         private string xmlpath = AppDomain.CurrentDomain.BaseDirectory + "exercise.xml";
-        public Splashscreen _s = null;
+        public Splashscreen splash = null;
                 
         int splashClose = 0;
 
@@ -124,10 +124,10 @@ namespace SolsaTor
         }
         #endregion 
 
-        public MainForm(Splashscreen s, bool SolsaTorDebugMode)
+        public MainForm(Splashscreen s, bool showRegMess)
         {
             InitializeComponent();
-            _s = s;
+            splash = s;
             
             // One-second tick. It drives the main and micro countdowns, the tray tooltip and the
             // splash close.
@@ -227,8 +227,9 @@ namespace SolsaTor
             ergoAbout.Click += new EventHandler(ergoAbout_Click);
             ergoContextMenu.Items.Add(ergoAbout);
 
-            // The buy item appears only in debug mode.
-            if (SolsaTorDebugMode)
+            // The buy item appears only when the caller asks for it, which Program does for a demo
+            // key.
+            if (showRegMess)
             {
                 //ergoBuyNow
                 ergoBuyNow.Text = HardStrings.ErgoMenuBuyNow;
@@ -543,10 +544,10 @@ namespace SolsaTor
             // The counter keeps rising afterwards, so this runs only once.
             if (splashClose == 3)
             {
-                if (_s != null)
+                if (splash != null)
                 {
-                    _s.Dispose();
-                    _s = null;
+                    splash.Dispose();
+                    splash = null;
                 }
             }
         }
