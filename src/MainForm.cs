@@ -365,8 +365,7 @@ namespace SolsaTor
                 // The list is refilled before the pick, because Next(0) returns 0 and indexing an
                 // empty list would throw.
                 if (exOrder.Count < 1) set_exOrder();
-                int nextone = 0;
-                nextone = rndIndex(exOrder.Count);
+                int nextone = rndIndex(exOrder.Count);
                 nextEx = exOrder[nextone].ToString();
 
                 // All copies are removed for the same reason as in the batch case: a file is not
@@ -483,7 +482,6 @@ namespace SolsaTor
                 if (debugForm != null && !debugForm.IsDisposed) debugForm.Dispose();
                 numKey = 0;
                 numMouse = 0;
-                plListIndex = 0;
                 plListIndex = 0;
                 debugTimer = new System.Windows.Forms.Timer();
                 debugTimer.Tick += new EventHandler(debugTimer_Tick);
@@ -646,8 +644,7 @@ namespace SolsaTor
                 {
                     string[] exRandom = new string[Properties.Settings.Default.numExercise];
                     Random rnd = new Random();
-                    int k = 0;
-                    for (k = 0; k < Properties.Settings.Default.numExercise; k++)
+                    for (int k = 0; k < Properties.Settings.Default.numExercise; k++)
                     {
                         nextone = rnd.Next(exOrder.Count);
                         exRandom[k] = exOrder[nextone].ToString();
@@ -675,7 +672,6 @@ namespace SolsaTor
                 else
                 {
                     if (exOrder.Count < 1) set_exOrder();
-                    nextone = 0;
                     nextone = rndIndex(exOrder.Count);
                     nextEx = exOrder[nextone].ToString();
 
@@ -735,8 +731,7 @@ namespace SolsaTor
         private void microTimerHelper()
         {
             int nextone;
-            DateTime timelap = DateTime.Now;
-            TimeSpan since = timelap.Subtract(ergoMicroWork);
+            TimeSpan since = DateTime.Now.Subtract(ergoMicroWork);
 
             // The micro countdown restarts while the user has been idle for more than
             // microSensitivity seconds, so it only advances during steady activity.
@@ -984,11 +979,9 @@ namespace SolsaTor
         /// </summary>
         private static String formatTime(TimeSpan span)
         {
-            String result = string.Empty;
-            result = result + span.Hours.ToString("00")
+            return span.Hours.ToString("00")
                     + ":" + span.Minutes.ToString("00")
                     + ":" + span.Seconds.ToString("00");
-            return result;
         }
 
         private void exForm_LocationChanged(object sender, EventArgs e)
@@ -1097,7 +1090,6 @@ namespace SolsaTor
 
             string plist2 = string.Join("\n", plist);
             MessageBox.Show(debugForm, plist2);
-            plist2 = "";
 
         }
 
@@ -1110,18 +1102,12 @@ namespace SolsaTor
 
         public void closeOpen()
         {
-            Form f = new Form();
             // The loop runs backwards because disposing a form removes it from
             // Application.OpenForms, which would shift the later indexes. A window also disposes
             // its background form, so the index is kept inside the shorter list. This closes every
             // open form, including background forms and the splash screen.
             for (int i = Application.OpenForms.Count - 1; i >= 0; i = Math.Min(i, Application.OpenForms.Count) - 1)
-            {
-                f = Application.OpenForms[i];
-                f.Dispose();
-            }
-            f = null;
-            
+                Application.OpenForms[i].Dispose();
         }
    
   }

@@ -84,8 +84,7 @@ namespace SolsaTor
                             {
                                 Update updateForm = new Update();
 
-                                Rectangle r = new Rectangle();
-                                r = Screen.PrimaryScreen.WorkingArea;
+                                Rectangle r = Screen.PrimaryScreen.WorkingArea;
                                 updateForm.StartPosition = FormStartPosition.Manual;
                                 // Places the form in the bottom-right corner of the working area.
                                 // For a 1920x1040 area and a 300x200 form, the location is (1620,
