@@ -57,7 +57,7 @@ namespace SolsaTor
         public bgAboutForm()
         {
             newBitmap = SolsaTor.Properties.Resources.AboutForm_bg;
-            this.SetBitmap(newBitmap, (byte)255);
+            this.SetBitmap(newBitmap, 255);
             this.InitializeComponent();
 
             this.Icon = Resources.active_icon;

@@ -57,7 +57,7 @@ namespace SolsaTor
         public bgExForm()
         {
             newBitmap = SolsaTor.Properties.Resources.exerciseForm_bg;
-            this.SetBitmap(newBitmap, (byte)255);
+            this.SetBitmap(newBitmap, 255);
             this.InitializeComponent();
 
             this.Icon = Resources.active_icon;

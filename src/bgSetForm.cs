@@ -58,7 +58,7 @@ namespace SolsaTor
         {
             newBitmap = SolsaTor.Properties.Resources.setForm_bg;
             // The bitmap is applied at full opacity (255) before the designer setup runs.
-            this.SetBitmap(newBitmap, (byte)255);
+            this.SetBitmap(newBitmap, 255);
             this.InitializeComponent();
 
             this.Icon = Resources.active_icon;
