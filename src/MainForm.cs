@@ -788,19 +788,19 @@ namespace SolsaTor
         private void set_exOrder()
         {
 
-            int br;
+            int exid;
             string[] exlist = null;
             string[] priolist = null;
             int nodeCount;
             string filename = null;
 
-            XmlReader reader0 = XmlReader.Create(xmlpath);
-            reader0.ReadToFollowing("mpeg");
-            reader0.MoveToFirstAttribute();
+            XmlReader reader = XmlReader.Create(xmlpath);
+            reader.ReadToFollowing("mpeg");
+            reader.MoveToFirstAttribute();
             // The first attribute of the first "mpeg" element holds the number of exercises; the
             // saved exercise and priority lists must each have exactly that many comma-separated
             // entries.
-            nodeCount = reader0.ReadContentAsInt();
+            nodeCount = reader.ReadContentAsInt();
 
             exlist = Properties.Settings.Default.exerciseListString.Split(',');
             priolist = Properties.Settings.Default.prioListString.Split(',');
@@ -816,26 +816,26 @@ namespace SolsaTor
                 priolist = Properties.Settings.Default.prioListString.Split(',');
             }
 
-            reader0.MoveToElement();
+            reader.MoveToElement();
 
-            XmlReader inner = reader0.ReadSubtree();
+            XmlReader inner = reader.ReadSubtree();
 
-            br = 0;
+            exid = 0;
             // The list is rebuilt from scratch, so all earlier removals are undone and every
             // enabled exercise can be drawn again.
             exOrder.Clear();
 
             while (inner.Read())
             {
-                br = br + 1;
+                exid = exid + 1;
                 if (inner.NodeType == XmlNodeType.Element && inner.Name.Equals("movie"))
                 {
                     inner.ReadToFollowing("exid");
-                    // The exid value is reused as an index into exlist and priolist, so exids must
+                    // The exid value is used as an index into exlist and priolist, so exids must
                     // run from 0 to nodeCount - 1.
-                    br = inner.ReadElementContentAsInt();
+                    exid = inner.ReadElementContentAsInt();
 
-                    if (exlist[br].Equals("true"))
+                    if (exlist[exid].Equals("true"))
                     {
                         inner.ReadToFollowing("modelid");
                         if (inner.ReadElementContentAsInt().Equals(Properties.Settings.Default.modelList))
@@ -846,7 +846,7 @@ namespace SolsaTor
                             // times as likely to land on it. With one prioritised and two plain
                             // files, the list holds six entries and the prioritised one is picked
                             // with chance 4/6.
-                            if (priolist[br].Equals("true"))
+                            if (priolist[exid].Equals("true"))
                             {
                                 exOrder.Add(filename);
                                 exOrder.Add(filename);
@@ -865,31 +865,31 @@ namespace SolsaTor
             }
             
                 inner.Close();
-                reader0.Close();
+                reader.Close();
             
         }
         private void set_microOrder()
         {
-            XmlReader reader0 = XmlReader.Create(xmlpath);
+            XmlReader reader = XmlReader.Create(xmlpath);
             string message = null;
-            while (reader0.Read() && !(reader0.EOF))
+            while (reader.Read() && !(reader.EOF))
             {
-                reader0.ReadToFollowing("microtxt");
-                if (reader0.NodeType == XmlNodeType.Element)
+                reader.ReadToFollowing("microtxt");
+                if (reader.NodeType == XmlNodeType.Element)
                 {
-                    XmlReader outer = reader0.ReadSubtree();
-                    while (outer.Read() && !outer.EOF)
+                    XmlReader inner = reader.ReadSubtree();
+                    while (inner.Read() && !inner.EOF)
                     {
 
-                        if (outer.NodeType == XmlNodeType.Element && outer.Name.Equals("txtfile"))
+                        if (inner.NodeType == XmlNodeType.Element && inner.Name.Equals("txtfile"))
                         {
-                            outer.MoveToFirstAttribute();
-                            if (outer.Value.Equals(Properties.Settings.Default.lang))
+                            inner.MoveToFirstAttribute();
+                            if (inner.Value.Equals(Properties.Settings.Default.lang))
                             {
-                                outer.MoveToElement();
-                                message = outer.ReadElementContentAsString();
+                                inner.MoveToElement();
+                                message = inner.ReadElementContentAsString();
                                 microOrder.Add(message);
-                                outer.Close();
+                                inner.Close();
                             }
 
                         }
@@ -898,7 +898,7 @@ namespace SolsaTor
                 }
 
             }
-                reader0.Close();
+                reader.Close();
             
         }
 
